@@ -64,9 +64,7 @@ namespace setupSCM_Remind
         private static string ExecuteShellCommand(string _FileToExecute, string _CommandLine)
         {
             // 对单独执行的命令通过ProcessStartInfo指定执行命令所需的各项参数
-            string _Path = _FileToExecute;//指定文件路径
-
-            ProcessStartInfo _ProcessStartInfo = new ProcessStartInfo(_Path, _CommandLine);
+            ProcessStartInfo _ProcessStartInfo = new ProcessStartInfo(_FileToExecute, _CommandLine);
             _ProcessStartInfo.WindowStyle = ProcessWindowStyle.Hidden;
 
             // 启动该进程资源的进程（该进程组件）并将该进程资源与新的进程组件关联
